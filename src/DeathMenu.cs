@@ -79,7 +79,7 @@ public class DeathMenu : MonoBehaviour
     public void ToMenu()
     {
         Music.player.ButtonClick();
-        BackButton.manager.nowPage = "Menu";
+        BackButton.manager.nowPage = "Main";
         SceneManager.LoadScene("Menu");
         Music.player.OutGame();
         Music.player.SoundUp();

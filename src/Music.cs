@@ -16,9 +16,15 @@ public class Music : MonoBehaviour {
     }
     public void EnterGame()
     {
+        // The game music plays over the menu music, which goes on under the game.
+        if (GameManager.Instance.SettingsData[0] == 1)
+        {
+            GameSound.Play();
+        }
     }
     public void OutGame()
     {
+        GameSound.Stop();
     }
     public void SoundDown()
     {

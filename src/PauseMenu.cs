@@ -56,6 +56,7 @@ public class PauseMenu : MonoBehaviour
         coinsContainer.SetActive(false);
         TopBG.SetActive(false);
         pauseButton.SetActive(false);
+        BackButton.manager.nowPage = "Pause";
         // A "Tutorial" value of 0 or a missing key means the tutorial is still running. It is
         // hidden while paused and restored with its step renewed.
         if (PlayerPrefs.GetInt("Tutorial") == 0)
@@ -71,6 +72,7 @@ public class PauseMenu : MonoBehaviour
         coinsContainer.SetActive(true);
         TopBG.SetActive(true);
         pauseButton.SetActive(true);
+        BackButton.manager.nowPage = "Play";
         if (PlayerPrefs.GetInt("Tutorial") == 0)
         {
             Tutorial.SetActive(true);
@@ -89,7 +91,7 @@ public class PauseMenu : MonoBehaviour
 
     public void ToMenu()
     {
-        BackButton.manager.nowPage = "Menu";
+        BackButton.manager.nowPage = "Main";
         SceneManager.LoadScene("Menu");
         Music.player.OutGame();
     }
