@@ -150,6 +150,8 @@ public class GameManager : MonoBehaviour
             isSaving = true;
             hasBeenWarnedLocalSave = false;
             ClearLocal();
+            // The cloud is written from memory, so the cleared progress is loaded there first.
+            LoadLocal();
             ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution("ForestRunSave",
                                                                                      DataSource.ReadCacheOrNetwork,
                                                                                      ConflictResolutionStrategy.UseLongestPlaytime,
