@@ -67,7 +67,7 @@ public class ReviveMenu : MonoBehaviour
 
         if (barAnimation)
         {
-            if (barCounter > barAnimationFrames)
+            if (barCounter >= barAnimationFrames)
             {
                 barAnimation = false;
             }

@@ -69,9 +69,14 @@ public abstract class GameTest : IDisposable
         for (int i = 0; i < count; i++) PlayerLoop.RunFrame();
     }
 
+    /// <summary>Runs until the runner reaches z, or stops.</summary>
     protected static void RunTo(float z)
     {
-        for (int i = 0; i < 3000 && Runner.transform.position.z < z; i++) PlayerLoop.RunFrame();
+        for (float last = float.MinValue; Runner.transform.position.z < z && Runner.transform.position.z > last;)
+        {
+            last = Runner.transform.position.z;
+            PlayerLoop.RunFrame();
+        }
     }
 
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
