@@ -103,6 +103,7 @@ namespace Lean.Touch
         public void ReviveToggle()
         {
             isDead = false;
+            anim.Play("Run");
             BackButton.manager.nowPage = "Play";
         }
 

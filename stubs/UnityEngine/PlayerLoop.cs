@@ -66,7 +66,17 @@ namespace UnityEngine
             labels.Clear();
             Action[] queued = nextFrame.ToArray();
             nextFrame.Clear();
-            foreach (Action action in queued) action();
+            foreach (Action action in queued)
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
+            }
 
             Behaviour[] behaviours = components.OfType<MonoBehaviour>().ToArray<Behaviour>();
             foreach (Behaviour b in behaviours)
