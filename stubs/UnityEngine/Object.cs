@@ -24,7 +24,7 @@ namespace UnityEngine
             PlayerLoop.persistent.Add(go.Root);
         }
 
-        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
             return FindObjectsOfType(typeof(T), includeInactive).Cast<T>().ToArray();
         }
@@ -36,7 +36,7 @@ namespace UnityEngine
                 .ToArray<Object>();
         }
 
-        // A destroyed object equals null, as in Unity.
+        // A destroyed object equals null, as in Unity (the singletons' Instance == null checks).
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = (object)a == null || a.destroyed;
@@ -45,8 +45,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-
-        public static implicit operator bool(Object obj) => obj != null;
 
         public override bool Equals(object other) => other is Object o ? this == o : false;
 
