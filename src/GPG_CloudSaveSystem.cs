@@ -201,10 +201,9 @@ public class GPG_CloudSaveSystem
                                                                    showCreateSaveUI,
                                                                    showDeleteSaveUI,
             (SelectUIStatus status, ISavedGameMetadata saveGame) => {
-                // Any status other than a selection reopens the picker. Only a selection ends the
-                // loop and reaches the callback.
+                // A cancelled or failed picker closes. Only a selection reaches the callback.
                 if(status != SelectUIStatus.SavedGameSelected) {
-                    ShowSaveSystemUI(user, callback);
+                    Debug.LogWarning("Save game picker closed: " + status);
                 } else {
                     if(callback != null) callback.Invoke(status, saveGame);
                     else return;

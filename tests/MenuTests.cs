@@ -121,7 +121,9 @@ public class MenuTests : GameTest
         StartToMenu();
         string save = CloudSave("game_save_name");
         GPG_CloudSaveSystem.Instance.SaveToCloud();
+        GPG_CloudSaveSystem.Instance.showUI();
         Assert.False(File.Exists(save));
+        Assert.Contains("Save game picker closed: AuthenticationError", Output);
 
         SignIn();
         Social.localUser.Authenticate(success => { });
