@@ -188,6 +188,11 @@ public class GameManager : MonoBehaviour
             }
             
         }
+        else if (!isSaving)
+        {
+            // The cloud save could not be opened, so the local save is loaded instead.
+            LoadLocal();
+        }
     }
 
     public void SavedGameLoaded(SavedGameRequestStatus status, byte[] data)
@@ -221,6 +226,10 @@ public class GameManager : MonoBehaviour
                 // Newer ticks win. On equal ticks the cloud copy is used.
                 LoadFromString(lTicks > cTicks ? savedData : stringData);
             }
+        }
+        else
+        {
+            LoadLocal();
         }
     }
 

@@ -16,6 +16,10 @@ public class ProgressTests : GameTest
 
         Assert.Equal("120", TextOf("Record"));
         Assert.Equal("340", TextOf("Coins"));
+
+        GameManager.Instance.SaveLoaded = false;
+        GameManager.Instance.LoadCloud();
+        Assert.True(GameManager.Instance.SaveLoaded);
     }
 
     [Theory]
