@@ -69,6 +69,8 @@ public class AdDisplay : MonoBehaviour
             videoBTN.sprite = videoRed;
             // Blocks ShowRewardedVideo from showing another video until SetViewedToFalse runs.
             IsRevardedVideoShown = true;
+            // Pays once per video: a repeated reward event finds nothing showing.
+            RevardVideoShowing = false;
         }
     }
     public void CheckVideo()

@@ -44,6 +44,8 @@ public class AdLoad : MonoBehaviour
     void Start()
     {
         MakeThisTheOnlyAdLoader();
+        // A copy that destroys itself subscribes nothing to the shared rewarded video.
+        if (Loader != this) return;
         // Despite the name, this also creates and loads the rewarded video.
         RequestInterstitial();
     }

@@ -121,6 +121,7 @@ public class RunTests : GameTest
         StartGame(coins: 40);
         AdDisplay ads = Find<AdDisplay>();
         ads.RewardPlayer();
+        new GameObject("AdLoad").AddComponent<AdLoad>();
         RunTo(70);
         Assert.Equal(43, GameManager.Instance.Coins);
         Assert.Equal("videoGreen", Named<Image>("VideoButton").sprite.name);
@@ -130,6 +131,7 @@ public class RunTests : GameTest
         Frames(1);
         ads.ShowRewardedVideo();
         Frames(1);
+        ads.RewardPlayer();
 
         Assert.Equal(46, GameManager.Instance.Coins);
         Assert.Equal("+6", TextOf("DeathCoins"));
