@@ -32,7 +32,7 @@ public class AdDisplay : MonoBehaviour
         float point = rnd.Next(0, 8);
         float pointInt;
         pointInt = Mathf.Floor(point);
-        if (AdLoad.Loader.rewardBasedVideo.IsLoaded() && pointInt == 1)
+        if (pointInt == 1)
         {
             AdLoad.Loader.ShowInterstitial();
         }

@@ -63,6 +63,7 @@ public class PauseMenu : MonoBehaviour
         {
             Tutorial.SetActive(false);
         }
+        transition = 0;
         isShowned = true;
     }
     public void UnTogglePauseMenu()

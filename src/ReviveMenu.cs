@@ -123,6 +123,7 @@ public class ReviveMenu : MonoBehaviour
             barDelta = dif / 100;
             ProgressBar.fillAmount = 0;
             ProgressBarLight.fillAmount = 0;
+            barCounter = 0;
             barAnimation = true;
         }
         else
@@ -143,6 +144,7 @@ public class ReviveMenu : MonoBehaviour
         pauseButton.SetActive(false);
 
         CoinsText.text = GameManager.Instance.Coins.ToString();
+        transition = 0;
         isShowned = true;
     }
 
