@@ -3,8 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 3, 4, 5, 12, 13, 14 and 16: the menu, back key, music, boards, cloud-save helper,
-/// shop and debug panel.</summary>
+/// <summary>The menu, back key, music, boards, cloud-save helper, shop and debug panel.</summary>
 public class MenuTests : GameTest
 {
     [Fact]

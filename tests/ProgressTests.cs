@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 2: loading the progress at start-up and saving it.</summary>
+/// <summary>Loading the progress at start-up and saving it.</summary>
 public class ProgressTests : GameTest
 {
     [Fact]

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 to 11, 15 and 17: the run, crash and revive, death menu, ads, pause, tutorial,
-/// FPS overlay and the plain motor, in the Game scene.</summary>
+/// <summary>The run, crash and revive, death menu, ads, pause, tutorial, FPS overlay and the plain
+/// motor, in the Game scene.</summary>
 public class RunTests : GameTest
 {
     [Fact]
