@@ -29,10 +29,8 @@ public class AdDisplay : MonoBehaviour
         System.Random rnd = new System.Random();
         // Next(0, 8) returns an integer from 0 to 7, so the test below passes on about one death
         // in eight.
-        float point = rnd.Next(0, 8);
-        float pointInt;
-        pointInt = Mathf.Floor(point);
-        if (pointInt == 1)
+        int point = rnd.Next(0, 8);
+        if (point == 1)
         {
             AdLoad.Loader.ShowInterstitial();
         }
@@ -56,16 +54,11 @@ public class AdDisplay : MonoBehaviour
             coinsDisplay = GameObject.FindGameObjectWithTag("CoinsDisplay").GetComponent<Text>();
             videoBTN = GameObject.FindGameObjectWithTag("VideoButton").GetComponent<Image>();
             coinsMult = GameObject.FindGameObjectWithTag("CoinsMult").GetComponent<Text>();
-            int coinsToAdd = GameManager.Instance.Coins;
-            int coinsCount = int.Parse(coinsDisplay.text);
-            int newCoinsCount;
+            int coinsToAdd = int.Parse(coinsDisplay.text);
             // With "+5" shown and Coins at 100, Coins becomes 105 and the text shows "+10".
-            newCoinsCount = coinsToAdd + coinsCount;
             coinsMult.text = "x2";
-            GameManager.Instance.Coins = newCoinsCount;
-            int doubleCoins;
-            doubleCoins = coinsCount * 2;
-            coinsDisplay.text = "+" + doubleCoins;
+            GameManager.Instance.Coins += coinsToAdd;
+            coinsDisplay.text = "+" + coinsToAdd * 2;
             videoBTN.sprite = videoRed;
             // Blocks ShowRewardedVideo from showing another video until SetViewedToFalse runs.
             IsRevardedVideoShown = true;

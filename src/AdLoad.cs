@@ -91,7 +91,7 @@ public class AdLoad : MonoBehaviour
     /// </summary>
     public void HandleRewardBasedVideoRewarded(object sender, EventArgs args)
     {
-        AdDisplay          = GameObject.FindGameObjectWithTag("AdDisplay").GetComponent<AdDisplay>();
+        AdDisplay = GameObject.FindGameObjectWithTag("AdDisplay").GetComponent<AdDisplay>();
         AdDisplay.RewardPlayer();
     }
 

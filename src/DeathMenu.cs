@@ -60,8 +60,7 @@ public class DeathMenu : MonoBehaviour
         // Floor gives 0, 1 or 2 (3 only at the inclusive upper edge), so the video button appears
         // about one time in three.
         float point = UnityEngine.Random.Range(0f, 3f);
-        float pointInt;
-        pointInt = Mathf.Floor(point);
+        float pointInt = Mathf.Floor(point);
         if (pointInt == 1)
         {
             videoAd.SetActive(true);

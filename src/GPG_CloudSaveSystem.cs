@@ -163,17 +163,13 @@ public class GPG_CloudSaveSystem
     private byte[] ToBytes()
     {
         // UTF-8 is used both ways, so FromBytes returns exactly what ToBytes encoded.
-        byte[] result = System.Text.Encoding.UTF8.GetBytes(saveString);
-
-        return result;
+        return System.Text.Encoding.UTF8.GetBytes(saveString);
     }
 
     // Turn byte into the string
     private string FromBytes(byte[] bytes)
     {
-        string result = System.Text.Encoding.UTF8.GetString(bytes);
-
-        return result;
+        return System.Text.Encoding.UTF8.GetString(bytes);
     }
 
     public void showUI()

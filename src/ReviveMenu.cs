@@ -177,8 +177,7 @@ public class ReviveMenu : MonoBehaviour
             revivePrice += 100;
             UnToggleReviveMenu();
             PlayerMotor.ReviveToggle();
-            int num = GameManager.Instance.Coins;
-            GameCoins.text = num.ToString();
+            GameCoins.text = GameManager.Instance.Coins.ToString();
             PlayerMotor.ResetPlayerPosition();
         }
     }
