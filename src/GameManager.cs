@@ -240,9 +240,9 @@ public class GameManager : MonoBehaviour
 
     private void LoadFromString(string savedData)
     {
-        if (ShopData[0] == 0)
+        if (ShopData[(int)ShopStaff.Skin_1_O] == 0)
         {
-            ShopData[0] = 1;
+            ShopData[(int)ShopStaff.Skin_1_O] = 1;
         }
 
         // No save yet: load a default-shaped string instead. That string is never empty, so the
@@ -262,23 +262,23 @@ public class GameManager : MonoBehaviour
         Coins = int.Parse(saveGeneralStats[3]);
 
         string[] saveShopStats = saveSplit[1].Split('%');
-        ShopData[0] = int.Parse(saveShopStats[0]);
-        ShopData[2] = int.Parse(saveShopStats[1]);
-        ShopData[4] = int.Parse(saveShopStats[2]);
-        ShopData[6] = int.Parse(saveShopStats[3]);
-        ShopData[8] = int.Parse(saveShopStats[4]);
+        ShopData[(int)ShopStaff.Skin_1_O] = int.Parse(saveShopStats[0]);
+        ShopData[(int)ShopStaff.Skin_2_O] = int.Parse(saveShopStats[1]);
+        ShopData[(int)ShopStaff.Skin_3_O] = int.Parse(saveShopStats[2]);
+        ShopData[(int)ShopStaff.Skin_4_O] = int.Parse(saveShopStats[3]);
+        ShopData[(int)ShopStaff.Skin_5_O] = int.Parse(saveShopStats[4]);
         // A shop section with only five fields loads with the sixth skin unowned.
         if (saveShopStats.Length == 5)
         {
-            ShopData[10] = 0;
+            ShopData[(int)ShopStaff.Skin_6_O] = 0;
         }
         else
         {
-            ShopData[10] = int.Parse(saveShopStats[5]);
+            ShopData[(int)ShopStaff.Skin_6_O] = int.Parse(saveShopStats[5]);
         }
 
         string[] savesettingsStats = saveSplit[2].Split('%');
-        SettingsData[0] = int.Parse(savesettingsStats[0]);
+        SettingsData[(int)SettingsStaff.Sound] = int.Parse(savesettingsStats[0]);
 
         // Set last, so a parse exception above leaves SaveLoaded false.
         SaveLoaded = true;
@@ -302,17 +302,17 @@ public class GameManager : MonoBehaviour
 
         //skins status save
         savedData +=
-            ShopData[0].ToString() + '%' +
-            ShopData[2].ToString() + '%' +
-            ShopData[4].ToString() + '%' +
-            ShopData[6].ToString() + '%' +
-            ShopData[8].ToString() + '%' +
-            ShopData[10].ToString() +
+            ShopData[(int)ShopStaff.Skin_1_O].ToString() + '%' +
+            ShopData[(int)ShopStaff.Skin_2_O].ToString() + '%' +
+            ShopData[(int)ShopStaff.Skin_3_O].ToString() + '%' +
+            ShopData[(int)ShopStaff.Skin_4_O].ToString() + '%' +
+            ShopData[(int)ShopStaff.Skin_5_O].ToString() + '%' +
+            ShopData[(int)ShopStaff.Skin_6_O].ToString() +
             '|';
 
         //settings save
         savedData +=
-             SettingsData[0].ToString();
+             SettingsData[(int)SettingsStaff.Sound].ToString();
 
         return savedData;
     }
@@ -365,12 +365,12 @@ public class GameManager : MonoBehaviour
     private void GetShopPrices()
     {
         // The first skin costs 0.
-        ShopData[1] = 0;
-        ShopData[3] = 100;
-        ShopData[5] = 200;
-        ShopData[7] = 300;
-        ShopData[9] = 500;
-        ShopData[11] = 700;
+        ShopData[(int)ShopStaff.Skin_1_P] = 0;
+        ShopData[(int)ShopStaff.Skin_2_P] = 100;
+        ShopData[(int)ShopStaff.Skin_3_P] = 200;
+        ShopData[(int)ShopStaff.Skin_4_P] = 300;
+        ShopData[(int)ShopStaff.Skin_5_P] = 500;
+        ShopData[(int)ShopStaff.Skin_6_P] = 700;
     }
 
     void OnApplicationQuit()

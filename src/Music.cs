@@ -17,7 +17,7 @@ public class Music : MonoBehaviour {
     public void EnterGame()
     {
         // The game music plays over the menu music, which goes on under the game.
-        if (GameManager.Instance.SettingsData[0] == 1)
+        if (GameManager.Instance.SettingsData[(int)GameManager.SettingsStaff.Sound] == 1)
         {
             GameSound.Play();
         }
@@ -38,7 +38,7 @@ public class Music : MonoBehaviour {
     public void ButtonClick()
     {
         // Sound setting: 1 is on. Any other value mutes clicks and menu music.
-        if (GameManager.Instance.SettingsData[0] == 1)
+        if (GameManager.Instance.SettingsData[(int)GameManager.SettingsStaff.Sound] == 1)
         {
             ButtonClickSound.Play();
         }
@@ -60,7 +60,7 @@ public class Music : MonoBehaviour {
     {
         // Needs GameManager.Instance with SettingsData already allocated, or this throws.
         MakeThisTheOnlyPlayer();
-        if (GameManager.Instance.SettingsData[0] == 1)
+        if (GameManager.Instance.SettingsData[(int)GameManager.SettingsStaff.Sound] == 1)
         {
             Play();
         }

@@ -8,14 +8,14 @@ public class Sounds : MonoBehaviour
     public void PlayHit()
     {
         // Sound setting: 1 is on, as in Music.ButtonClick.
-        if (GameManager.Instance.SettingsData[0] == 1)
+        if (GameManager.Instance.SettingsData[(int)GameManager.SettingsStaff.Sound] == 1)
         {
             HitSound.Play();
         }
     }
     public void PlayCoinCollect()
     {
-        if (GameManager.Instance.SettingsData[0] == 1)
+        if (GameManager.Instance.SettingsData[(int)GameManager.SettingsStaff.Sound] == 1)
         {
             CoinCollectSound.Play();
         }
