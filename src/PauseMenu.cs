@@ -33,12 +33,11 @@ public class PauseMenu : MonoBehaviour
         backgroundImage.color = Color.Lerp(new Color(0, 0, 0, 0), new Color(0, 0, 0, 0.7f), transition);
     }
     /// <summary>
-    /// The argument is the focus state, so true means focus was gained. The menu then opens on
-    /// returning to the app.
+    /// The menu opens when focus is gained, on returning to the app.
     /// </summary>
-    void OnApplicationFocus(bool pauseStatus)
+    void OnApplicationFocus(bool hasFocus)
     {
-        if (pauseStatus)
+        if (hasFocus)
         {
             TogglePauseMenu();
         }

@@ -6,7 +6,7 @@ public class PlayerBehaviour : MonoBehaviour {
     private Animator anim;
     private int nextAnim;
     private int nextAnimDelta;
-    private bool enabled;
+    private bool isEnabled;
 
     /// <summary>
     /// Update does nothing until this is called.
@@ -16,12 +16,12 @@ public class PlayerBehaviour : MonoBehaviour {
         player = skin;
         anim = player.GetComponent<Animator>();
         nextAnim = Random.Range(2, 10);
-        enabled = true;
+        isEnabled = true;
     }
     // Update is called once per frame
     void Update () {
 
-        if (enabled)
+        if (isEnabled)
         {
             // Counts frames. The first wait is 400–1800 frames (Range 2..9). Later waits are
             // 66..73 × 200, i.e. 13200–14600 frames.
